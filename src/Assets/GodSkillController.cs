@@ -17,11 +17,33 @@ public class GodSkillController : MonoBehaviour {
 	private Text txtSkill2CD;
 
 	void Start () {
-		
+		BtnSkill1 = GameObject.Find("btn_skill1").GetComponent<Button>();
+		BtnSkill2 = GameObject.Find("btn_skill2").GetComponent<Button>();
+		txtSkill1CD = BtnSkill1.transform.Find("txt_skill1_cd").GetComponent<Text>();
+		txtSkill2CD = BtnSkill2.transform.Find("txt_skill2_cd").GetComponent<Text>();
 	}
 
 	void Update () {
-		
+		if(skill1curCD > 0){
+			skill1curCD -= Time.deltaTime;
+			txtSkill1CD.text = ((int)skill1curCD + 1).ToString();
+			if(skill1curCD <= 0){
+				skill1curCD = 0;
+				BtnSkill1.interactable = true;
+				isSkill1Enabled = true;
+				txtSkill1CD.gameObject.SetActive(false);
+			}
+		}
+		if(skill2curCD > 0){
+			skill2curCD -= Time.deltaTime;
+			txtSkill2CD.text = ((int)skill2curCD + 1).ToString();
+			if(skill2curCD <= 0){
+				skill2curCD = 0;
+				BtnSkill2.interactable = true;
+				isSkill2Enabled = true;
+				txtSkill2CD.gameObject.SetActive(false);
+			}
+		}
 	}
 
 	public void BtnSkill1OnPress(){

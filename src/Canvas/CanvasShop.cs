@@ -1,7 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Purchasing;
 
 public class CanvasShop : MonoBehaviour {
+	public int[] coinsPacks = new int[4];
+
 	// Use this for initialization
 	void Start () {
 		
@@ -17,22 +20,30 @@ public class CanvasShop : MonoBehaviour {
     }
     public void BtnPackOnPress()
     {
-
+        Store.Purchase("magepack", isPaid => {
+            if (isPaid) GameObject.Find("CanvasPlayerSetting").GetComponent<PlayerSetting>().IAPMagePackageUnlock();
+        });
     }
     public void BtnCoins1OnPress()
     {
-
+        BuyCoins(0);
     }
     public void BtnCoins2OnPress()
     {
-
+        BuyCoins(1);
     }
     public void BtnCoins3OnPress()
     {
-
+        BuyCoins(2);
     }
     public void BtnCoins4OnPress()
     {
-
+        BuyCoins(3);
+    }
+    private void BuyCoins(int packID)
+    {
+        Store.Purchase("coins" + (packID + 1), isPaid => {
+            if (isPaid) GameObject.Find("CanvasPlayerSetting").GetComponent<PlayerSetting>().IAPAddCoins(coinsPacks[packID]);
+        });
     }
 }

@@ -217,9 +217,9 @@ public class PlayerSetting : MonoBehaviour {
     }
 
     private void UnlockBasicChar() {
-        PlayerPrefs.SetInt("char_" + 0 + "isUnlock", 1);
-        PlayerPrefs.SetInt("char_" + 4 + "isUnlock", 1);
-        PlayerPrefs.SetInt("char_" + 8 + "isUnlock", 1);
+        PlayerPrefs.SetInt("char_" + "00" + "isUnlock", 1);
+        PlayerPrefs.SetInt("char_" + "04" + "isUnlock", 1);
+        PlayerPrefs.SetInt("char_" + "08" + "isUnlock", 1);
         PlayerPrefs.SetInt("char_" + 12 + "isUnlock", 1);
         PlayerPrefs.SetInt("char_" + 16 + "isUnlock", 1);
         PlayerPrefs.SetInt("char_" + 20 + "isUnlock", 1);

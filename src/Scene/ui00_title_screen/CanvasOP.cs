@@ -15,5 +15,6 @@ public class CanvasOP : MonoBehaviour {
 	}
 
 	public void BtnSkip() {
+		SceneManager.LoadScene("ui00_title_screen");
 	}
 }

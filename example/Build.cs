@@ -1,0 +1,84 @@
+// The host's scene-building helpers: what the Unity editor's scene and prefab files hold,
+// made in code. Objects made inside a scene builder belong to that scene; made anywhere
+// else they are prefab assets.
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+static class Build
+{
+    public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent.transform;
+        go.transform.localPosition = new Vector3(x, y, 0);
+        go.SetActive(active);
+        return go;
+    }
+
+    public static Text Txt(string name, GameObject parent, string text = "", float x = 0, float y = 0)
+    {
+        Text t = Obj(name, parent, x, y).AddComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    public static Image Img(string name, GameObject parent, string sprite = null, float x = 0, float y = 0)
+    {
+        Image image = Obj(name, parent, x, y).AddComponent<Image>();
+        if (sprite != null) image.sprite = new Sprite(sprite);
+        return image;
+    }
+
+    // A button wired to its handler, as the scene's onClick would be.
+    public static Button Btn(string name, GameObject parent, UnityAction onClick, float x = 0, float y = 0)
+    {
+        GameObject go = Obj(name, parent, x, y);
+        go.AddComponent<Image>();
+        Button button = go.AddComponent<Button>();
+        if (onClick != null) button.onClick.AddListener(onClick);
+        return button;
+    }
+
+    public static Animator Anim(GameObject go, string defaultState = "")
+    {
+        Animator animator = go.AddComponent<Animator>();
+        animator.defaultState = defaultState;
+        return animator;
+    }
+
+    public static BoxCollider2D Box(GameObject go, float width, float height, string tag = null, int layer = 0)
+    {
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        if (tag != null) go.tag = tag;
+        go.layer = layer;
+        return box;
+    }
+
+    public static Sprite[] Sprites(string name, int count)
+    {
+        Sprite[] sprites = new Sprite[count];
+        for (int i = 0; i < count; i++) sprites[i] = new Sprite(name + i);
+        return sprites;
+    }
+
+    // A placeholder effect or notice: an empty object that removes itself after a while.
+    public static GameObject Vfx(string name, float lifeTime = 1f)
+    {
+        GameObject go = Obj(name);
+        go.AddComponent<AutoDestroy>().lifeTime = lifeTime;
+        return go;
+    }
+}
+
+// Stands in for the particle systems and animations that remove an effect when it has played.
+public class AutoDestroy : MonoBehaviour
+{
+    public float lifeTime = 1f;
+
+    void Start()
+    {
+        Destroy(gameObject, lifeTime);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+static class CharacterSelectScene
+{
+    public static void Register()
+    {
+    }
+}

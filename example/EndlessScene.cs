@@ -1,0 +1,8 @@
+using UnityEngine;
+
+static class EndlessScene
+{
+    public static void Register()
+    {
+    }
+}

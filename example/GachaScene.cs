@@ -1,0 +1,8 @@
+using UnityEngine;
+
+static class GachaScene
+{
+    public static void Register()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+static class GameplayScene
+{
+    public static void Register()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+static class LevelSelectScene
+{
+    public static void Register()
+    {
+    }
+}
