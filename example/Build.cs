@@ -63,6 +63,13 @@ static class Build
         return sprites;
     }
 
+    // The drag of a scrolled list, as its ScrollRect and EventTrigger would do it.
+    public static void Drag(GameObject area, RectTransform panel, float width, float height, UnityAction beginDrag, UnityAction endDrag)
+    {
+        PanelDrag drag = area.AddComponent<PanelDrag>();
+        (drag.panel, drag.width, drag.height, drag.beginDrag, drag.endDrag) = (panel, width, height, beginDrag, endDrag);
+    }
+
     // A placeholder effect or notice: an empty object that removes itself after a while.
     public static GameObject Vfx(string name, float lifeTime = 1f)
     {
@@ -80,5 +87,33 @@ public class AutoDestroy : MonoBehaviour
     void Start()
     {
         Destroy(gameObject, lifeTime);
+    }
+}
+
+// Stands in for the ScrollRect and the EventTrigger of a scrolled list: a press inside the
+// area begins a drag, the panel follows the pointer, the release ends the drag.
+public class PanelDrag : MonoBehaviour
+{
+    public RectTransform panel;
+    public float width, height;
+    public UnityAction beginDrag, endDrag;
+    bool held;
+    float lastX;
+
+    void Update()
+    {
+        Vector3 m = Input.mousePosition, c = transform.position;
+        if (Input.GetMouseButtonDown(0) && Mathf.Abs(m.x - c.x) < width / 2 && Mathf.Abs(m.y - c.y) < height / 2)
+        {
+            held = true;
+            beginDrag();
+        }
+        else if (held && Input.GetMouseButton(0)) panel.anchoredPosition += new Vector2(m.x - lastX, 0);
+        else if (held)
+        {
+            held = false;
+            endDrag();
+        }
+        lastX = m.x;
     }
 }

@@ -79,12 +79,12 @@ public static class Host
     {
         GameObject go = GameObject.Find(name);
         if (go == null) return name + ": no active object";
-        StringBuilder s = new StringBuilder(name + ": active");
+        StringBuilder s = new StringBuilder(name + ": active at " + (Vector2)go.transform.position);
         foreach (Component c in go.GetComponents<Component>())
         {
             if (c is Text text) s.Append("\n  text: " + text.text);
             else if (c is Button button) s.Append("\n  interactable: " + button.interactable);
-            else if (c is Image image) s.Append("\n  sprite: " + image.sprite + (image.enabled ? "" : " (hidden)"));
+            else if (c is Image image) s.Append("\n  sprite: " + (image.sprite == null ? "none" : image.sprite.name) + (image.enabled ? "" : " (hidden)"));
             else if (c is SpriteRenderer sr) s.Append("\n  sprite: " + sr.sprite);
             else if (c is TextMesh tm) s.Append("\n  text: " + tm.text);
             else if (c is Animator animator) s.Append("\n  animator: " + animator.stateName);

@@ -39,6 +39,7 @@ static class Prefabs
         Physics2D.IgnoreLayerCollision(Enemy, Slot);
         foreach (int layer in new[] { 0, Attack, MergeTarget, Slot }) Physics2D.IgnoreLayerCollision(Attack, layer);
         Physics2D.IgnoreLayerCollision(MergeTarget, Slot);
+        Physics2D.IgnoreLayerCollision(MergeTarget, MergeTarget);
 
         vfxHp = Build.Vfx("VFX_hp");
         GameObject hp = Build.Obj("hp", vfxHp);
@@ -109,9 +110,10 @@ static class Prefabs
         Build.Box(target, 0.3f, 0.3f, "MergeTargetCollider", MergeTarget);
         Build.Obj("level", root, 0, -0.5f).AddComponent<SpriteRenderer>();
         Build.Obj("exp_bar", Build.Obj("exp_bg", root, 0, -0.6f));
-        GameObject range = Build.Obj("atk_range", root, 6f, 0);
+        // From 5 behind the unit (the god's line) to 15 ahead (where the enemies come in).
+        GameObject range = Build.Obj("atk_range", root, 5f, 0);
         range.AddComponent<AtkRangeController>();
-        Build.Box(range, 12f, 4f, null, Attack);
+        Build.Box(range, 20f, 4f, null, Attack);
         return root;
     }
 

@@ -24,26 +24,23 @@ public class GodSkillController : MonoBehaviour {
 	}
 
 	void Update () {
-		if(skill1curCD > 0){
-			skill1curCD -= Time.deltaTime;
-			txtSkill1CD.text = ((int)skill1curCD + 1).ToString();
-			if(skill1curCD <= 0){
-				skill1curCD = 0;
-				BtnSkill1.interactable = true;
-				isSkill1Enabled = true;
-				txtSkill1CD.gameObject.SetActive(false);
+		skill1curCD = CountDown(skill1curCD, BtnSkill1, txtSkill1CD, ref isSkill1Enabled);
+		skill2curCD = CountDown(skill2curCD, BtnSkill2, txtSkill2CD, ref isSkill2Enabled);
+	}
+
+	//冷卻倒數 歸0後按鈕可再使用
+	float CountDown(float curCD, Button btn, Text txtCD, ref bool isEnabled){
+		if(curCD > 0){
+			curCD -= Time.deltaTime;
+			txtCD.text = ((int)curCD + 1).ToString();
+			if(curCD <= 0){
+				curCD = 0;
+				btn.interactable = true;
+				isEnabled = true;
+				txtCD.gameObject.SetActive(false);
 			}
 		}
-		if(skill2curCD > 0){
-			skill2curCD -= Time.deltaTime;
-			txtSkill2CD.text = ((int)skill2curCD + 1).ToString();
-			if(skill2curCD <= 0){
-				skill2curCD = 0;
-				BtnSkill2.interactable = true;
-				isSkill2Enabled = true;
-				txtSkill2CD.gameObject.SetActive(false);
-			}
-		}
+		return curCD;
 	}
 
 	public void BtnSkill1OnPress(){

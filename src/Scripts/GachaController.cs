@@ -431,6 +431,7 @@ public class GachaController : MonoBehaviour {
 		PlayerPrefs.SetInt("char_90rank" , tempRank + rnd);
 	}
 	public void BtnRedeemEventChar(){
+		canvasGacha.SetActive(true);
 		gachaCheckEventChar.UpdateRedeemCount(-50);
 		gachaCheckEventChar.CheckRedeemButtons();
 			gachaCheckEventChar.UpdateCharData();
