@@ -88,6 +88,7 @@ public static class Host
             else if (c is SpriteRenderer sr) s.Append("\n  sprite: " + sr.sprite);
             else if (c is TextMesh tm) s.Append("\n  text: " + tm.text);
             else if (c is Animator animator) s.Append("\n  animator: " + animator.stateName);
+            else if (c is AudioSource audio) s.Append("\n  audio: volume " + audio.volume + (audio.isPlaying ? ", playing" : ""));
             else if (c is MonoBehaviour)
             {
                 s.Append("\n  " + c.GetType().Name + ":");

@@ -59,22 +59,14 @@ namespace UnityEngine
         public int layer;
 
         public Transform transform { get; internal set; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
             get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public SceneManagement.Scene scene
-        {
-            get { return SceneManagement.SceneManager.Find(transform.root.gameObject.sceneHandle); }
-        }
 
         // Made while the host builds a scene, it belongs to that scene; made at any other time, it is an asset (a prefab).
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
+        public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool register)
         {
@@ -91,12 +83,9 @@ namespace UnityEngine
             if (c is MonoBehaviour mb) Engine.behaviours.Add(mb);
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            if (type == typeof(RectTransform) || type == typeof(Transform)) return transform;
-            Component c = (Component)Activator.CreateInstance(type, true);
+            T c = (T)Activator.CreateInstance(typeof(T), true);
             Attach(c);
             if (live && activeInHierarchy) Engine.Activate(this);
             return c;

@@ -28,8 +28,6 @@ namespace UnityEngine.SceneManagement
         public static void UnloadSceneAsync(string sceneName) { requests.Add((sceneName, 0, null)); }
         public static void UnloadSceneAsync(Scene scene) { requests.Add((scene.name, scene.handle, null)); }
 
-        internal static Scene Find(int handle) { return loaded.FirstOrDefault(s => s.handle == handle); }
-
         internal static void Reset()
         {
             loaded.Clear(); requests.Clear();
