@@ -117,3 +117,12 @@ public class PanelDrag : MonoBehaviour
         lastX = m.x;
     }
 }
+
+// What a closing animation keys at its end: the object goes hidden.
+public class HideAtAnimationEnd : MonoBehaviour
+{
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+}

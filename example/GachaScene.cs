@@ -41,6 +41,8 @@ static class GachaScene
             GameObject result = Build.Obj("canvasGacha", canvas, 0, 0, false);
             result.AddComponent<CanvasGacha>().gachaController = gacha;
             Animator animator = Build.Anim(result, "canvasGacha_idle");
+            result.AddComponent<HideAtAnimationEnd>();
+            animator.AddEvent("canvasGacha_quit", 0.5f, "Hide");
             animator.AddEvent("canvasGacha_active", 6f, "UpdateInfo");
             animator.AddEvent("canvasGacha_active_short", 1f, "UpdateInfo");
             gacha.canvasGacha = result;
@@ -57,7 +59,8 @@ static class GachaScene
             eventChar.btnRedeemChang = Build.Btn("btn_redeem_chang", list, gacha.BtnRedeemChangOnPress);
             eventChar.btnRedeemEventChar = Build.Btn("btn_redeem_event_char", list, gacha.BtnRedeemEventChar);
             GameObject info = Build.Obj("CanvasEventInfo", canvas, 0, 0, false);
-            Build.Anim(info, "canvasEventInfo_active");
+            Build.Anim(info, "canvasEventInfo_active").AddEvent("canvasEventInfo_quit", 0.5f, "Hide");
+            info.AddComponent<HideAtAnimationEnd>();
             CanvasEventInfoController infoController = info.AddComponent<CanvasEventInfoController>();
             Build.Btn("btn_event_info", list, () => gacha.BtnEventInfoOnPress(info));
             Build.Btn("btn_event_info_close", info, infoController.BtnCloseOnPress);

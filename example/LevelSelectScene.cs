@@ -136,12 +136,3 @@ static class LevelSelectScene
         });
     }
 }
-
-// What a closing animation keys at its end: the object goes hidden.
-public class HideAtAnimationEnd : MonoBehaviour
-{
-    public void Hide()
-    {
-        gameObject.SetActive(false);
-    }
-}

@@ -133,6 +133,8 @@ public class EndlessGachaTests
         Assert.Equal("canvasEventInfo_active", Play.Get<Animator>("CanvasEventInfo").stateName);
         Assert.True(Host.Tap("btn_event_info_close"));
         Assert.Equal("canvasEventInfo_quit", Play.Get<Animator>("CanvasEventInfo").stateName);
+        Host.Wait(0.6f);
+        Assert.Null(GameObject.Find("CanvasEventInfo"));
         Assert.Equal(0, Engine.errors);
     }
 }
