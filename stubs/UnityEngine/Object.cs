@@ -163,10 +163,9 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal float resumeAt;
         internal int resumeFrame;
-        internal Coroutine waitFor;
         internal bool done;
 
-        internal bool Ready { get { return !done && Engine.frameCount >= resumeFrame && Time.time >= resumeAt && (waitFor == null || waitFor.done); } }
+        internal bool Ready { get { return !done && Engine.frameCount >= resumeFrame && Time.time >= resumeAt; } }
 
         internal void Resume()
         {
@@ -181,16 +180,13 @@ namespace UnityEngine
                 return;
             }
             object y = routine.Current;
-            waitFor = y as Coroutine;
             // yield null resumes next frame; WaitForSeconds once that much game time has passed.
             resumeFrame = Engine.frameCount + 1;
             resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0;
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -213,7 +209,7 @@ namespace UnityEngine
 
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+        internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         // Setting the parent keeps the world position; a root keeps the scene it had.
         public Transform parent
