@@ -44,14 +44,15 @@ static class CharacterSelectScene
             for (int i = 0; i < Prefabs.Characters.Length; i++)
             {
                 var c = Prefabs.Characters[i];
-                GameObject button = Build.Btn(c.id, panel, null, i * Spacing).gameObject;
-                button.GetComponent<Button>().onClick.AddListener(() => snap.BtnCharOnPress(button));
-                CharInfo info = button.AddComponent<CharInfo>();
-                (info.rarely, info.dps) = (Rarity[i % 4], Dps[i % 4] + 5 * (i / 4));
-                (info.skillInfo, info.skillInfoENG) = Skills[c.type];
-                (info.charName, info.charNameENG) = (c.name, c.nameEng);
+                GameObject button = CharButton(panel, snap, i, c.id, c.name, c.nameEng, c.type, i % 4, i / 4 + 1);
                 // The job tabs jump to the job's first character.
                 if (i % 4 == 0) Build.Btn("btn_type" + (i / 4 + 1), canvas, () => snap.BtnTypeOnPree(button));
+            }
+            // The event characters come last, ranked as their job's gacha characters.
+            for (int i = 0; i < Prefabs.EventCharacters.Length; i++)
+            {
+                var c = Prefabs.EventCharacters[i];
+                CharButton(panel, snap, Prefabs.Characters.Length + i, c.id, c.name, c.nameEng, c.type, 2, c.job);
             }
             for (int slot = 1; slot <= 6; slot++)
             {
@@ -61,5 +62,17 @@ static class CharacterSelectScene
             }
             Build.Btn("btn_back", canvas, select.BtnBackOnPress);
         });
+    }
+
+    // A character's button at place `index` of the list, with its info for the list's texts.
+    static GameObject CharButton(GameObject panel, ScrollRectSnap snap, int index, string id, string name, string nameEng, AtkType type, int place, int job)
+    {
+        GameObject button = Build.Btn(id, panel, null, index * Spacing).gameObject;
+        button.GetComponent<Button>().onClick.AddListener(() => snap.BtnCharOnPress(button));
+        CharInfo info = button.AddComponent<CharInfo>();
+        (info.rarely, info.dps) = (Rarity[place], Dps[place] + 5 * (job - 1));
+        (info.skillInfo, info.skillInfoENG) = Skills[type];
+        (info.charName, info.charNameENG) = (name, nameEng);
+        return button;
     }
 }

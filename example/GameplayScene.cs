@@ -9,13 +9,14 @@ using UnityEngine.UI;
 static class GameplayScene
 {
     // Enemy kinds: name, HP, speed, attack, seconds between attacks, coins, resists physical,
-    // resists fire and ice, tank, boss.
-    static readonly (string name, int hp, float speed, int atk, float atkSpd, int coins, bool pDef, bool fireIceDef, bool tank, bool boss)[] Enemies =
+    // resists fire and ice, resists lightning and poison, tank, boss.
+    static readonly (string name, int hp, float speed, int atk, float atkSpd, int coins, bool pDef, bool fireIceDef, bool lightningPoisonDef, bool tank, bool boss)[] Enemies =
     {
-        ("enemy_slime", 30, 1f, 5, 1.5f, 15, false, false, false, false),
-        ("enemy_knight", 80, 0.7f, 10, 1.5f, 20, true, false, true, false),
-        ("enemy_imp", 40, 1.4f, 5, 1f, 15, false, true, false, false),
-        ("enemy_boss", 300, 0.5f, 25, 2f, 100, false, false, true, true),
+        ("enemy_slime", 30, 1f, 5, 1.5f, 15, false, false, false, false, false),
+        ("enemy_knight", 80, 0.7f, 10, 1.5f, 20, true, false, false, true, false),
+        ("enemy_imp", 40, 1.4f, 5, 1f, 15, false, true, false, false, false),
+        ("enemy_boss", 300, 0.5f, 25, 2f, 100, false, false, false, true, true),
+        ("enemy_golem", 60, 0.8f, 10, 1.5f, 20, false, false, true, false, false),
     };
 
     // Each stage's waves (enemy kind, count); the endless waves go round without end.
@@ -24,7 +25,7 @@ static class GameplayScene
         new[] { (0, 3), (0, 4), (0, 4) },
         new[] { (0, 3), (0, 4), (1, 2) },
         new[] { (0, 4), (2, 3), (1, 2), (0, 4) },
-        new[] { (0, 4), (2, 3), (1, 3), (0, 5) },
+        new[] { (0, 4), (2, 3), (1, 3), (4, 5) },
         new[] { (0, 4), (1, 3), (2, 4), (3, 1) },
     };
     static readonly (int kind, int count)[] EndlessWaves = { (0, 8), (2, 8), (1, 6), (3, 1) };
@@ -80,7 +81,7 @@ static class GameplayScene
         return spawners;
     }
 
-    static GameObject Enemy((string name, int hp, float speed, int atk, float atkSpd, int coins, bool pDef, bool fireIceDef, bool tank, bool boss) e, float hpScale)
+    static GameObject Enemy((string name, int hp, float speed, int atk, float atkSpd, int coins, bool pDef, bool fireIceDef, bool lightningPoisonDef, bool tank, bool boss) e, float hpScale)
     {
         GameObject go = Build.Obj(e.name);
         go.AddComponent<SpriteRenderer>().sprite = new Sprite(e.name);
@@ -98,6 +99,7 @@ static class GameplayScene
         EnemyDebuff debuff = go.AddComponent<EnemyDebuff>();
         debuff.ispDefUp = e.pDef;
         debuff.isFireDefUp = debuff.isIceDefUp = e.fireIceDef;
+        debuff.isLightningDefUp = debuff.isPoisonDefUp = e.lightningPoisonDef;
         go.AddComponent<EnemyHpBarHide>();
         Build.Obj("hp_bar", Build.Obj("hp_bg", go, 0, 0.7f));
         return go;

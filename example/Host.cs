@@ -2,6 +2,7 @@
 // prefabs, starts the first scene, runs the frames and turns commands into input.
 using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -25,6 +26,24 @@ public static class Host
         if (setPrefs != null) setPrefs();
         SceneManager.LoadScene("logo");
         Engine.Step();
+    }
+
+    // PlayerPrefs on disk, as the Unity player keeps them: one key a line, "key<TAB>int|string<TAB>value".
+    public const string PrefsFile = "playerprefs.txt";
+
+    public static void LoadPrefs()
+    {
+        if (!File.Exists(PrefsFile)) return;
+        foreach (string[] p in File.ReadAllLines(PrefsFile).Select(line => line.Split('\t', 3)))
+        {
+            if (p[1] == "int") PlayerPrefs.SetInt(p[0], int.Parse(p[2]));
+            else PlayerPrefs.SetString(p[0], p[2]);
+        }
+    }
+
+    public static void SavePrefs()
+    {
+        File.WriteAllLines(PrefsFile, Engine.Prefs().Select(p => p.Key + "\t" + (p.Value is int ? "int" : "string") + "\t" + p.Value));
     }
 
     public static void Wait(float seconds)
@@ -123,7 +142,8 @@ public static class Host
             case "show": return Show(arg);
             case "prefs": return arg + " = " + PlayerPrefs.GetInt(arg) + " \"" + PlayerPrefs.GetString(arg) + "\"";
             case "scenes": return Scenes();
-            default: return "commands: tap NAME, click X Y, drag X1 Y1 X2 Y2, key K, wait SECONDS, show NAME, prefs KEY, scenes, quit";
+            case "pause": Engine.Pause(true); return "paused (OnApplicationPause)";
+            default: return "commands: tap NAME, click X Y, drag X1 Y1 X2 Y2, key K, wait SECONDS, show NAME, prefs KEY, scenes, pause, quit";
         }
     }
 }

@@ -22,8 +22,8 @@ static class LevelSelectScene
             GameObject canvas = Build.Obj("CanvasLevelSelect");
             canvas.AddComponent<Canvas>();
             GameObject main = Build.Obj("LevelSelect", canvas);
-            LevelSelectController level = main.AddComponent<LevelSelectController>();
             ScrollRectSnapLevel snap = main.AddComponent<ScrollRectSnapLevel>();
+            LevelSelectController level = main.AddComponent<LevelSelectController>();
             main.AddComponent<AudioSource>();
             List<Text> texts = new List<Text>();
             List<string> hk = new List<string>(), eng = new List<string>();

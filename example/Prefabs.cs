@@ -29,6 +29,18 @@ static class Prefabs
         ("30", "雷魔士", "Thunder Warlock", PlayerController.AtkType.lightning), ("31", "高級雷法", "Thunder Archmage", PlayerController.AtkType.lightning),
     };
 
+    // The characters the VIP gift code (88), the mooncake event (90 Chang, whose hits may kill
+    // at once; the bunnies 91 to 97) and the mage pack give: id, name, English name, kind of
+    // attack, job.
+    public static readonly (string id, string name, string nameEng, PlayerController.AtkType type, int job)[] EventCharacters =
+    {
+        ("88", "美猴王", "Monkey King", PlayerController.AtkType.normal, 7), ("90", "[天兵]嫦娥", "Chang'e", PlayerController.AtkType.arrow, 2),
+        ("91", "兔兔小刺", "Bunny Thorn", PlayerController.AtkType.arrow, 2), ("92", "兔兔小毒", "Bunny Poison", PlayerController.AtkType.poison, 3),
+        ("93", "兔兔小拳", "Bunny Fist", PlayerController.AtkType.normal, 4), ("94", "兔兔小火", "Bunny Fire", PlayerController.AtkType.fire, 5),
+        ("95", "兔兔小冰", "Bunny Ice", PlayerController.AtkType.ice, 6), ("96", "兔兔小劍", "Bunny Sword", PlayerController.AtkType.normal, 1),
+        ("97", "兔兔小雷", "Bunny Thunder", PlayerController.AtkType.lightning, 8),
+    };
+
     public static GameObject baseUnit, vfxHp, vfxCreate;
 
     public static void Register()
@@ -66,6 +78,13 @@ static class Prefabs
             ps.isDropRateBuff = i == 25;
             ps.isAtkBuff = i == 27;
             Engine.AddResource("Character/" + Characters[i].id, c);
+        }
+        foreach (var e in EventCharacters)
+        {
+            GameObject c = Character(e.id, int.Parse(e.id), e.type, e.job);
+            c.GetComponent<PlayerController>().charName = e.name;
+            c.GetComponent<PlayerStatus>().isChang = e.id == "90";
+            Engine.AddResource("Character/" + e.id, c);
         }
     }
 

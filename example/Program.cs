@@ -1,5 +1,6 @@
-// Starts the game as the Unity player would, then reads one command a line from standard
-// input and prints what it did; end of input or quit quits the game.
+// Starts the game as the Unity player would, with the profile saved in Host.PrefsFile, then
+// reads one command a line from standard input and prints what it did; end of input or quit
+// quits the game and saves the profile.
 using System;
 using UnityEngine;
 
@@ -8,11 +9,8 @@ static class Program
     static void Main()
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
-        Host.Boot();
-        for (int i = 0; i < 20 * 60 && !Host.Scenes().Contains("ui01_select_level"); i++) Engine.Step();
-        Engine.Step();
+        Host.Boot(Host.LoadPrefs);
         Console.WriteLine("scenes: " + Host.Scenes());
-        Console.WriteLine(Host.Show("CanvasPlayerSetting"));
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
@@ -21,6 +19,7 @@ static class Program
             catch (IndexOutOfRangeException) { Console.WriteLine(Host.Run("help")); }
         }
         Engine.Quit();
+        Host.SavePrefs();
         Console.WriteLine("quit");
     }
 }

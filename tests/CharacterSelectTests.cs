@@ -73,15 +73,17 @@ public class CharacterSelectTests
         Menus.Open("btn_team", "ui02_character_select", () =>
         {
             PlayerPrefs.SetInt("char_05isUnlock", 1);
+            PlayerPrefs.SetInt("char_90isUnlock", 1);
             PlayerPrefs.SetInt("playerAP", 10);
         });
         PlayerSetting setting = Play.Get<PlayerSetting>("CanvasPlayerSetting");
-        foreach (var (id, slot) in new[] { ("05", 3), ("06", 4), ("04", 5) })
+        foreach (var (id, slot) in new[] { ("05", 3), ("06", 4), ("04", 5), ("90", 6) })
         {
             Assert.True(Host.Tap(id));
             Assert.True(Host.Tap("btn_set_team" + slot));
         }
-        Assert.Equal(new[] { "00", "04", "05", "12", "04", "20" }, setting.charID);
+        Assert.Equal("[天兵]嫦娥", Menus.Text("txt_char_name"));
+        Assert.Equal(new[] { "00", "04", "05", "12", "04", "90" }, setting.charID);
         Assert.Equal("05", PlayerPrefs.GetString("charID_2"));
 
         Assert.True(Host.Tap("btn_back"));
@@ -95,6 +97,7 @@ public class CharacterSelectTests
         Assert.Equal("ui00_title_screen, ui04_gameplay_chapter1", Host.Scenes());
         Assert.Equal("T_05", Play.Get<UnityEngine.UI.Image>("icon_team_char03").sprite.name);
         Assert.Equal("04", Play.Get<MainGame>("MainGame").charLV2[4].name);
+        Assert.True(Play.Get<MainGame>("MainGame").charLV2[5].GetComponent<PlayerStatus>().isChang);
         Assert.Equal(0, Engine.errors);
     }
 }

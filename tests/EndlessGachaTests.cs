@@ -59,7 +59,7 @@ public class EndlessGachaTests
         });
         PlayerSetting setting = Play.Get<PlayerSetting>("CanvasPlayerSetting");
         int owned = Owned();
-        Random.InitState(1);
+        Random.InitState(20);
         Assert.True(Host.Tap("btn_gacha1"));
         Assert.Equal((3000, owned + 1, "易大叔(等級 1)"), (setting.coinNum, Owned(), Menus.Text("txt_char_name")));
         Assert.Equal(1, Pref("char_07rank"));
@@ -86,7 +86,7 @@ public class EndlessGachaTests
         Menus.Open("btn_gacha", "ui03_gacha", () => PlayerPrefs.SetInt("Gcoins", 200));
         Assert.True(Host.Tap("btn_mode_right"));
         Assert.Equal(("x 10", "x 100"), (Menus.Text("txt_price"), Menus.Text("txt_price10")));
-        Random.InitState(6);
+        Random.InitState(8);
         for (int round = 0; round < 2; round++)
         {
             Assert.True(Host.Tap("btn_gacha10"));
@@ -119,14 +119,19 @@ public class EndlessGachaTests
         Assert.True(Host.Tap("btn_redeem_event_char"));
         Assert.Equal((0, 7, "canvasGacha_active_NY"), (Pref("NYredeemCount"), Bunnies(), Play.Get<Animator>("canvasGacha").stateName));
         Assert.False(Interactable("btn_redeem_event_char"));
+        Assert.All(Enumerable.Range(91, 7), i => Assert.Equal("x " + Pref("char_" + i + "rank"), Menus.Text("txt_bunny" + i)));
 
-        // Test key 1 gives one of each bunny; a draw takes the mooncake coin and gives a prize and a point.
+        // Test key 2 takes the bunnies, test key 1 gives one of each: the Chang button follows at once.
+        // A draw takes the mooncake coin and gives a prize and a point.
+        Host.Key("2");
+        Assert.False(Interactable("btn_redeem_chang"));
         Host.Key("1");
+        Assert.True(Interactable("btn_redeem_chang"));
         Random.InitState(3);
         Assert.True(Host.Tap("btn_gacha1"));
         Assert.Equal(("得到信仰之力 x 99", 99, 0, "1"), (Menus.Text("txt_char_name"), Pref("coins"), Pref("NYcoins"), Menus.Text("txt_redeem_count")));
         Assert.True(Host.Tap("btn_redeem_chang"));
-        Assert.Equal((1, 7), (Pref("char_90isUnlock"), Bunnies()));
+        Assert.Equal((1, 0), (Pref("char_90isUnlock"), Bunnies()));
         Assert.StartsWith("得到 [天兵]嫦娥 x ", Menus.Text("txt_char_name"));
 
         Assert.True(Host.Tap("btn_event_info"));

@@ -185,6 +185,27 @@ public class GameplayTests
     }
 
     [Fact]
+    public void J15_ChangOnTheTeamKillsWithOneBlow()
+    {
+        StartLevel(1, () =>
+        {
+            for (int i = 0; i < 6; i++) PlayerPrefs.SetString("charID_" + i, "90");
+            PlayerPrefs.SetInt("char_90rank", 150);
+        });
+        UnityEngine.Random.InitState(1);
+        Buy(0, 1);
+        Host.Key("0");
+        DragSlot(0, 1);
+        Assert.Equal(3f, Unit("1").GetComponent<PlayerStatus>().killingBlowRate);
+        // At level 8, 24 % of the hits kill at once, and say so.
+        for (int i = 0; i < 6; i++) Host.Key("8");
+        SpeedUp();
+        Transform vfx = GameObject.Find("VFX_dummy").transform;
+        Assert.True(WaitFor(() => vfx.Cast<Transform>().Any(t => t.Find("hp/txt_hp")?.GetComponent<TextMesh>().text == "KILLING BLOW"), 10));
+        Assert.Equal(0, Engine.errors);
+    }
+
+    [Fact]
     public void J15_IceExplosionsSlowAndLightningExplosionsStun()
     {
         foreach (var (team, slows) in new[] { ("20", true), ("28", false) })
@@ -311,6 +332,7 @@ public class GameplayTests
         Assert.True(Host.Tap("btn_ok"));
         Host.Wait(1.1f);
         Assert.Equal("ui00_title_screen, ui01_select_level", Host.Scenes());
+        Assert.Equal("5/80", Play.Get<Text>("txt_player_exp").text);
         Assert.Equal(0, Engine.errors);
     }
 

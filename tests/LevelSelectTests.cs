@@ -111,6 +111,7 @@ public class LevelSelectTests
     public void J5_HardModeFromFortyWithStoryReplaysStartsTheHardScene()
     {
         Profile(schedule: 39, page: 8);
+        Assert.True(Host.Tap("btn_arrow_right"));
         Assert.Null(GameObject.Find("btn_hard_mode"));
         Assert.True(Host.Tap("btn_add_schedule"));
         Reload();
@@ -126,6 +127,7 @@ public class LevelSelectTests
         Host.Wait(1.6f);
         Assert.Equal("ui00_title_screen, ui04_gameplay_chapter1_hard", Host.Scenes());
         Assert.Equal(1, Play.Get<SceneController>("CanvasPlayerSetting").curStage);
+        Assert.Equal(0, Engine.errors);
     }
 
     [Fact]

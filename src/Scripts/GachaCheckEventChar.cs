@@ -8,7 +8,8 @@ public class GachaCheckEventChar : MonoBehaviour {
 	public Text txtRedeemCount;
 	public Text[] txtBunnyCounts;//char_91 ~ char_97
 
-	void Start () {
+	//每幀刷新 顯示抽獎及兌換後的存檔
+	void Update () {
 		UpdateRedeemCount(0);
 		CheckRedeemButtons();
 		UpdateCharData();

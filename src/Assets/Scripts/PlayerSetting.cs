@@ -213,6 +213,7 @@ public class PlayerSetting : MonoBehaviour {
         if (playerCurExp >= playerMaxExp) {    //會員升級，經驗值歸0
             playerCurExp -= playerMaxExp;       //降低會員需求經驗值
             playerLevel++;
+            playerMaxExp = 50 + (playerLevel - 1) * 30;
         }
     }
 
