@@ -9,6 +9,9 @@ public class TitleTests
     public void NewPlayerSeesTheOpeningAndItsSkipReachesTheHub()
     {
         Host.Boot();
+        Host.Wait(11);
+        Assert.Equal("ui00_title_screen, ui01_select_level", Host.Scenes());
+        Host.Boot();
         Host.Wait(2.1f);
         Assert.Equal("ui00_op", Host.Scenes());
         Assert.True(Host.Tap("btn_skip"));
