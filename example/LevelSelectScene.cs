@@ -59,6 +59,7 @@ static class LevelSelectScene
             {
                 Button chapter = Build.Btn("btn_chapter" + c, panel, null, c * PageWidth);
                 LevelState state = chapter.gameObject.AddComponent<LevelState>();
+                // The chapters' stories are content this code does not have: a first stage plays at once.
                 state.SceneName = state.StorySceneName = "ui04_gameplay_chapter" + c;
                 state.stages = new GameObject[5];
                 GameObject stage = Build.Obj("stage", chapter.gameObject, 0, -120);

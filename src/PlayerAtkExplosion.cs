@@ -44,10 +44,9 @@ public class PlayerAtkExplosion : MonoBehaviour
             if (tempDefBuffDamage != 0)
             {
                 other.GetComponent<EnemyController>().curHp += tempDefBuffDamage;
-                tempAtk -= tempDefBuffDamage;
             }
-            coneHp.transform.Find("hp/txt_hp").GetComponent<TextMesh>().text = tempAtk.ToString();
-            coneHp.transform.Find("hp/txt_hp_bg").GetComponent<TextMesh>().text = tempAtk.ToString();
+            coneHp.transform.Find("hp/txt_hp").GetComponent<TextMesh>().text = (tempAtk - tempDefBuffDamage).ToString();
+            coneHp.transform.Find("hp/txt_hp_bg").GetComponent<TextMesh>().text = (tempAtk - tempDefBuffDamage).ToString();
             coneHp.transform.Find("hp/txt_hp").GetComponent<TextMesh>().color = player.playerColor;
             other.GetComponent<EnemyHpBarHide>().ShowHpBar();
             other.GetComponent<EnemyController>().curHp -= tempAtk;

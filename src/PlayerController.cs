@@ -2,6 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+// Before PlayerDrag's Update, so that a drop is read while isDrag still holds.
+[DefaultExecutionOrder(-1)]
 public class PlayerController : MonoBehaviour
 {
     public bool isGacha = false;
@@ -83,7 +85,7 @@ public class PlayerController : MonoBehaviour
 
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (atkCounter > 0f)
         {
@@ -282,7 +284,7 @@ public class PlayerController : MonoBehaviour
             spark.transform.Find("AttackRange").GetComponent<PlayerAtkExplosion>().tempAtk = tempAtk;
             //爆擊
             int randomCrit = Random.Range(0, 100);
-            if (randomCrit <= playerCrit)
+            if (randomCrit < playerCrit)
             {
                 coneHp.transform.Find("hp").localScale = new Vector3(0.1f, 0.1f, 0.1f);
                 spark.transform.Find("AttackRange").GetComponent<PlayerAtkExplosion>().isCrit = true;

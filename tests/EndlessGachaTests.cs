@@ -121,11 +121,17 @@ public class EndlessGachaTests
         Assert.False(Interactable("btn_redeem_event_char"));
         Assert.All(Enumerable.Range(91, 7), i => Assert.Equal("x " + Pref("char_" + i + "rank"), Menus.Text("txt_bunny" + i)));
 
-        // Test key 2 takes the bunnies, test key 1 gives one of each: the Chang button follows at once.
+        // Test key 2 takes the bunnies, test key 1 gives one of each, once a press however long it is
+        // held: the Chang button follows at once. Test key 9 runs the screen fast only while held.
         // A draw takes the mooncake coin and gives a prize and a point.
         Host.Key("2");
         Assert.False(Interactable("btn_redeem_chang"));
-        Host.Key("1");
+        Engine.SetKeys("1", "9");
+        Host.Wait(0.1f);
+        Assert.Equal(10f, Time.timeScale);
+        Engine.SetKeys();
+        Engine.Step();
+        Assert.Equal((7, 1f), (Bunnies(), Time.timeScale));
         Assert.True(Interactable("btn_redeem_chang"));
         Random.InitState(3);
         Assert.True(Host.Tap("btn_gacha1"));

@@ -211,6 +211,8 @@ public class GameplayTests
         foreach (var (team, slows) in new[] { ("20", true), ("28", false) })
         {
             StartLevel(2, () => { for (int i = 0; i < 6; i++) PlayerPrefs.SetString("charID_" + i, team); });
+            // A seed where a knight outlives the hit that slows or stuns it: crits on both would kill them.
+            UnityEngine.Random.InitState(1);
             Buy(0, 1);
             Host.Key("0");
             DragSlot(0, 1);
@@ -221,6 +223,36 @@ public class GameplayTests
             Assert.Equal(!slows, debuff.isStun);
             Assert.Equal(0, Engine.errors);
         }
+    }
+
+    [Fact]
+    public void J15_AnExplosionAddsTheDefenceDebuffOnceAndHitsEachEnemyWithTheSameAttack()
+    {
+        StartLevel(1);
+        Assert.True(WaitFor(() => Enemies().Length == 2, 5));
+        EnemyController[] two = Enemies();
+        foreach (EnemyController e in two) (e.curHp, e.transform.position) = (1000, new Vector3(3, -0.55f, 0));
+        two[0].GetComponent<EnemyDebuff>().defBuff = -0.4f;
+        // A fire mage's spark with an attack of 100, as PlayerController makes it.
+        PlayerController mage = Resources.Load<GameObject>("Character/16").GetComponent<PlayerController>();
+        GameObject spark = UnityEngine.Object.Instantiate(mage.VFXAtkSpark, two[0].transform.position, two[0].transform.rotation);
+        PlayerAtkExplosion explosion = spark.transform.Find("AttackRange").GetComponent<PlayerAtkExplosion>();
+        (explosion.player, explosion.tempAtk) = (mage, 100);
+        Engine.Step();
+        Assert.Equal((860, 900), (two[0].curHp, two[1].curHp));
+        Assert.Equal(0, Engine.errors);
+    }
+
+    [Fact]
+    public void J15_TheEvolvedDemonSnowsHealStopsWithTheUnitThatSetsIt()
+    {
+        StartLevel(1);
+        Main.playerCurHp = 30;
+        // What PlayerStatus sets each frame while the unit stands: 5 HP after 0.5 s, then no more.
+        Main.isAutoHeal2 = true;
+        Host.Wait(1.5f);
+        Assert.Equal(35, Main.playerCurHp);
+        Assert.Equal(0, Engine.errors);
     }
 
     [Fact]

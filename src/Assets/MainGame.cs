@@ -143,7 +143,7 @@ public class MainGame : MonoBehaviour {
 			if (curHealTime >= healSpd) {
 				UpdateHp(5);
 				curHealTime = 0;
-				isAutoHeal = false;
+				isAutoHeal2 = false;
 			}
 		}
 		if(isGameEnd){

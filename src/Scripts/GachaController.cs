@@ -62,7 +62,10 @@ public class GachaController : MonoBehaviour {
 		if(Input.GetKey("9")){
 			Time.timeScale = 10;
 		}
-		if(Input.GetKey("1")){
+		if(Input.GetKeyUp("9")){
+			Time.timeScale = 1;
+		}
+		if(Input.GetKeyDown("1")){
 			gachaCheckEventChar.CheckRedeemButtons();
 			gachaCheckEventChar.UpdateCharData();
 			for(int i = 0; i < 7 ; i ++){
@@ -82,7 +85,7 @@ public class GachaController : MonoBehaviour {
 
 			
 		}
-		if(Input.GetKey("2")){
+		if(Input.GetKeyDown("2")){
 			gachaCheckEventChar.CheckRedeemButtons();
 			gachaCheckEventChar.UpdateCharData();
 			for(int i = 0; i < 7 ; i ++){

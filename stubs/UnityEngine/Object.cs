@@ -77,7 +77,7 @@ namespace UnityEngine
         {
             c.gameObject = this;
             components.Add(c);
-            if (c is MonoBehaviour mb) Engine.behaviours.Add(mb);
+            if (c is MonoBehaviour mb) Engine.Add(mb);
         }
 
         public T AddComponent<T>() where T : Component
@@ -155,6 +155,13 @@ namespace UnityEngine
         }
 
         public static void print(object message) { Debug.Log(message); }
+    }
+
+    // A script's place in each frame's Start, FixedUpdate, Update and LateUpdate: lower first, 0 by default.
+    public sealed class DefaultExecutionOrder : Attribute
+    {
+        internal readonly int order;
+        public DefaultExecutionOrder(int order) { this.order = order; }
     }
 
     public sealed class Coroutine
