@@ -157,7 +157,7 @@ public class MainGame : MonoBehaviour {
 	void UpdateCharID(){
 		PlayerSetting playerSetting = GameObject.Find("CanvasPlayerSetting").GetComponent<PlayerSetting>();
 		for (int i = 0; i < 6; i++) {
-			charLV2[i] = Resources.Load<GameObject>("Character/" + playerSetting.charID[i]) as GameObject;
+			charLV2[i] = Resources.Load<GameObject>("Character/" + playerSetting.charID[i]);
 			charLV2[i].GetComponent<PlayerController>().playerType = i;
 		}
 	}
@@ -298,7 +298,7 @@ public class MainGame : MonoBehaviour {
 		for (int i = 0; i < 6; i++) {
 			GameObject teamChar = Resources.Load<GameObject>("Character/" + playerSetting.charID[i]) ;
 			int charID = teamChar.GetComponent<PlayerController>().playerID;//角色ID
-			bool isEvolution = PlayerPrefs.GetInt("char_" + charID.ToString("00") + "isEvolution") == 1 ? true : false;
+			bool isEvolution = PlayerPrefs.GetInt("char_" + charID.ToString("00") + "isEvolution") == 1;
 			if(isEvolution){
 				charIconSet[i] = Resources.Load<Sprite>("Character/Textures/T_" + playerSetting.charID[i] + "b");
 			}else{

@@ -35,9 +35,9 @@ public class CanvasResult : MonoBehaviour
         txtTime.text = Mathf.Floor(maingame.gameTime / 60.0f).ToString("00") + "m"
             + Mathf.Floor(maingame.gameTime % 60.0f).ToString("00") + "s";
         txtHPRemain.text = (maingame.playerCurHp * 1.0f / maingame.playerMaxHP * 100.0f).ToString("00.00") + "%";
-        resultCoins = (int)maingame.GetPlasticCoins + (int)maingame.rewardCoins;
+        resultCoins = maingame.GetPlasticCoins + maingame.rewardCoins;
         txtExp.text = "x " + maingame.levelExp;
-        txtCoins.text = "x " + (int)resultCoins;
+        txtCoins.text = "x " + resultCoins;
         txtTopBarLevel.text = playerSetting.playerLevel.ToString();
         txtTopBarExp.text = playerSetting.playerCurExp + "/" + playerSetting.playerMaxExp;
         txtTopBarCoins.text = playerSetting.coinNum.ToString();
@@ -93,10 +93,10 @@ public class CanvasResult : MonoBehaviour
     public void UpdateCoins()
     {
         PlayerSetting playerSetting = GameObject.Find("CanvasPlayerSetting").GetComponent<PlayerSetting>();
-        playerSetting.AddCoins((int)maingame.GetPlasticCoins + (int)maingame.rewardCoins);
-        playerSetting.AddGCoins((int)maingame.GetGCoins);
+        playerSetting.AddCoins(maingame.GetPlasticCoins + maingame.rewardCoins);
+        playerSetting.AddGCoins(maingame.GetGCoins);
         if (maingame.GetNYcoins > 6) { maingame.GetNYcoins = 6; }
-        playerSetting.AddNYcoins((int)maingame.GetNYcoins);
+        playerSetting.AddNYcoins(maingame.GetNYcoins);
         txtTopBarCoins.text = playerSetting.coinNum.ToString();
         SaveDate();
     }

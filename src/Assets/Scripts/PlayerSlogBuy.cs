@@ -25,7 +25,7 @@ public class PlayerSlogBuy : MonoBehaviour {
         {
             if (mainGame.coin >= 25)
             {
-                GameObject tempPlayer = Instantiate(player, transform.position, transform.rotation) as GameObject;
+                GameObject tempPlayer = Instantiate(player, transform.position, transform.rotation);
                 tempPlayer.GetComponent<PlayerController>().playerID = int.Parse(this.name);
                 tempPlayer.name = this.name;
                 tempPlayer.transform.parent = GameObject.Find("Characters_dummy").transform;

@@ -36,7 +36,6 @@ public class PlayerStatus : MonoBehaviour {
     void Start(){
         if (isChang) {
             PlayerController player = GetComponent<PlayerController>();
-            int tempRank = player.charRank;
             killingBlowRate = (player.charRank) * 0.02f;
             if (killingBlowRate > 3) {
                 killingBlowRate = 3;
