@@ -37,7 +37,7 @@ public class LevelSelectController : MonoBehaviour {
 			btn.name = "btn_sound_on";
 			btn.transform.Find("light").GetComponent<Image>().enabled = true;
 		}
-		if(PlayerPrefs.GetInt("language") == 0){
+		if(PlayerPrefs.GetInt("language") == (int)LanguageType.CHI){
 			GameObject btn = GameObject.Find("btn_language_hk");
 			btn.name = "btn_language_hk";
 			btn.GetComponent<Image>().sprite = iconLangues[0];
@@ -124,11 +124,11 @@ public class LevelSelectController : MonoBehaviour {
 	}
 	public void BtnLangueOnPress(GameObject btn){
 		if(btn.name == "btn_language_hk"){
-			PlayerPrefs.SetInt("language", 1);
+			PlayerPrefs.SetInt("language", (int)LanguageType.ENG);
 			btn.name = "btn_language_eng";
 			btn.GetComponent<Image>().sprite = iconLangues[1];
 		}else{
-			PlayerPrefs.SetInt("language", 0);
+			PlayerPrefs.SetInt("language", (int)LanguageType.CHI);
 			btn.name = "btn_language_hk";
 			btn.GetComponent<Image>().sprite = iconLangues[0];
 		}

@@ -16,12 +16,12 @@ public class MultiLanguage : MonoBehaviour {
 
 	public void UpdateMultiLanguage(){
 		switch(PlayerPrefs.GetInt("language")){
-			case 0:
+			case (int)LanguageType.CHI:
 				for (int i = 0; i < txtContent.Length; i++) {
 					txtContent[i].text = contentHK[i];
 				}
 			break;
-			case 1:
+			case (int)LanguageType.ENG:
 				for (int i = 0; i < txtContent.Length; i++) {
 					txtContent[i].text = contentENG[i];
 					txtContent[i].fontSize = txtContent[i].fontSize - 5;
