@@ -90,7 +90,7 @@ public class PlayerAtkExplosion : MonoBehaviour
         }
     }
 
-    private IEnumerator PosionCounter(GameObject target)
+    private IEnumerator PoisonCounter(GameObject target)
     {
         yield return new WaitForSeconds(0.3f);
         if (isPoison)

@@ -111,11 +111,11 @@ public class PlayerController : MonoBehaviour
                     }
                     else//非同種自己合體
                     {
-                        List<int> listNoRepeach = new List<int> { 0, 1, 2, 3, 4, 5 };
-                        listNoRepeach.Remove(playerType);
-                        listNoRepeach.Remove(mergeTarget.transform.parent.GetComponent<PlayerController>().playerType);
-                        int ramdomType = listNoRepeach[Random.Range(0, listNoRepeach.Count)];
-                        player = maingame.charLV2[ramdomType];
+                        List<int> listNoRepeat = new List<int> { 0, 1, 2, 3, 4, 5 };
+                        listNoRepeat.Remove(playerType);
+                        listNoRepeat.Remove(mergeTarget.transform.parent.GetComponent<PlayerController>().playerType);
+                        int randomType = listNoRepeat[Random.Range(0, listNoRepeat.Count)];
+                        player = maingame.charLV2[randomType];
                     }
 
                     GameObject playerNext = Instantiate(player, mergeTarget.transform.position, mergeTarget.transform.rotation);

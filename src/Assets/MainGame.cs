@@ -208,9 +208,9 @@ public class MainGame : MonoBehaviour {
 				GameOver("ui01_select_level");
 			}
 			//kill all enemy alive and stop spawning
-			GameObject[] ObjSpawnID= GameObject.FindGameObjectsWithTag("Enemy");
-			foreach(GameObject ID in ObjSpawnID){
-				Destroy(ID);
+			GameObject[] enemys= GameObject.FindGameObjectsWithTag("Enemy");
+			foreach(GameObject enemy in enemys){
+				Destroy(enemy);
 			}
 			GameObject.FindGameObjectWithTag("EnemySpawn").SetActive(false);
 		}

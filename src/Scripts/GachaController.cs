@@ -9,7 +9,7 @@ using System.Linq;
 public class GachaController : MonoBehaviour {
 	public int gachaModeID;
 	public int[] gachaModes;
-	int tempID;
+	int gachaModeIndex;
 	GachaCheckEventChar gachaCheckEventChar;
 	public int price;//轉蛋價格
 	public int GCoin;//轉蛋價格
@@ -117,7 +117,7 @@ public class GachaController : MonoBehaviour {
 				}else{
 					canvasGacha.GetComponent<Animator>().Play("canvasGacha_active");
 				}
-				GachaChatacter(0);
+				GachaCharacter(0);
 				//扣錢
 				playerSetting.coinNum -= price;
 				//存檔
@@ -252,7 +252,7 @@ public class GachaController : MonoBehaviour {
 				}else{
 					canvasGacha.GetComponent<Animator>().Play("canvasGacha_active");
 				}
-				GachaChatacter(1);
+				GachaCharacter(1);
 				//扣錢
 				playerSetting.GcoinNum -= GCoin;
 				GameObject.Find("txt_Gcoin").GetComponent<Text>().text = playerSetting.GcoinNum.ToString();
@@ -272,7 +272,7 @@ public class GachaController : MonoBehaviour {
 				}else{
 					canvasGacha.GetComponent<Animator>().Play("canvasGacha_active");
 				}
-				GachaChatacter(1);
+				GachaCharacter(1);
 				//扣錢
 				playerSetting.GcoinNum -= GCoin2;
 				GameObject.Find("txt_Gcoin").GetComponent<Text>().text = playerSetting.GcoinNum.ToString();
@@ -294,7 +294,7 @@ public class GachaController : MonoBehaviour {
 		}
 	}
 	//轉蛋邏輯
-	void GachaChatacter(int GachaID){
+	void GachaCharacter(int GachaID){
 		//存取隨機出來的角色資料
 		int rnd = Random.Range(1,charList.Length);
 		tempChar = charList[rnd];
@@ -362,17 +362,17 @@ public class GachaController : MonoBehaviour {
     }
 	public void BtnSelectGachaMode(bool isLeft){
 		if(isLeft){
-			tempID -= 1;
-			if(tempID < 0){
-				tempID = gachaModes.Length - 1;
+			gachaModeIndex -= 1;
+			if(gachaModeIndex < 0){
+				gachaModeIndex = gachaModes.Length - 1;
 			}
-			gachaModeID = gachaModes[tempID];
+			gachaModeID = gachaModes[gachaModeIndex];
 		}else{
-			tempID += 1;
-			if(tempID > gachaModes.Length - 1){
-				tempID = 0;
+			gachaModeIndex += 1;
+			if(gachaModeIndex > gachaModes.Length - 1){
+				gachaModeIndex = 0;
 			}
-			gachaModeID = gachaModes[tempID];
+			gachaModeID = gachaModes[gachaModeIndex];
 		}
 		switch(gachaModeID){
 			case 0://一般轉蛋
