@@ -1,4 +1,4 @@
-// J10, J11: the character select, through the level select's team button; Menus opens a menu from the level select.
+// The character select, through the level select's team button; Menus opens a menu from the level select.
 using System;
 using System.Linq;
 using UnityEngine;

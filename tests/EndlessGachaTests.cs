@@ -1,4 +1,4 @@
-// J21 to J23: the endless menu and the gacha screen, opened from the level select.
+// The endless menu and the gacha screen, opened from the level select.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// J12 to J20: playing a level, from its start to the result, through the gameplay scenes.
+// Playing a level, from its start to the result, through the gameplay scenes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -80,7 +80,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J12_LevelStartsWithHpCoinsTeamBuffsAndTheStagesSpawner()
+    public void LevelStartsWithHpCoinsTeamBuffsAndTheStagesSpawner()
     {
         StartLevel(3, () => PlayerPrefs.SetString("charID_0", "25"));
         Assert.Equal(50, Main.coin);
@@ -98,7 +98,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J13_AFreeSlotSellsAUnitFor25CoinsElseTheNoCoinsNotice()
+    public void AFreeSlotSellsAUnitFor25CoinsElseTheNoCoinsNotice()
     {
         StartLevel(1);
         Host.Click(Slot(0).x, Slot(0).y);
@@ -116,7 +116,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J14_DraggedUnitsMergeMoveOrGoToTheBin()
+    public void DraggedUnitsMergeMoveOrGoToTheBin()
     {
         StartLevel(1);
         Buy(0, 1);
@@ -162,7 +162,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J15_AUnitHitsTheLeftmostEnemyLevelsUpAndResistancesDivideItsAttack()
+    public void AUnitHitsTheLeftmostEnemyLevelsUpAndResistancesDivideItsAttack()
     {
         StartLevel(2);
         UnityEngine.Random.InitState(3);
@@ -185,7 +185,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J15_ChangOnTheTeamKillsWithOneBlow()
+    public void ChangOnTheTeamKillsWithOneBlow()
     {
         StartLevel(1, () =>
         {
@@ -206,7 +206,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J15_IceExplosionsSlowAndLightningExplosionsStun()
+    public void IceExplosionsSlowAndLightningExplosionsStun()
     {
         foreach (var (team, slows) in new[] { ("20", true), ("28", false) })
         {
@@ -226,7 +226,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J15_AnExplosionAddsTheDefenceDebuffOnceAndHitsEachEnemyWithTheSameAttack()
+    public void AnExplosionAddsTheDefenceDebuffOnceAndHitsEachEnemyWithTheSameAttack()
     {
         StartLevel(1);
         Assert.True(WaitFor(() => Enemies().Length == 2, 5));
@@ -244,7 +244,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J15_TheEvolvedDemonSnowsHealStopsWithTheUnitThatSetsIt()
+    public void TheEvolvedDemonSnowsHealStopsWithTheUnitThatSetsIt()
     {
         StartLevel(1);
         Main.playerCurHp = 30;
@@ -256,7 +256,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J16_WavesAreCountedClearingThemWinsAndZeroHpLoses()
+    public void WavesAreCountedClearingThemWinsAndZeroHpLoses()
     {
         HashSet<string> waves = new HashSet<string>();
         Assert.True(WinStage1(null, () => waves.Add(Play.Get<Text>("txt_wave").text)));
@@ -282,7 +282,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J17_TheSpeedButtonCyclesAndTheTestKeysWork()
+    public void TheSpeedButtonCyclesAndTheTestKeysWork()
     {
         StartLevel(1);
         foreach (float speed in new[] { 3f, 5f, 1f })
@@ -305,7 +305,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J18_SkillsComeBackAfterTheirCooldownsSkill1HealsAndTheGodsGunHurtsByWave()
+    public void SkillsComeBackAfterTheirCooldownsSkill1HealsAndTheGodsGunHurtsByWave()
     {
         StartLevel(1);
         SpeedUp();
@@ -339,7 +339,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J19_TheResultAddsCoinsAndExpTheAdOrVipDoublesTheCoinsOkGoesBack()
+    public void TheResultAddsCoinsAndExpTheAdOrVipDoublesTheCoinsOkGoesBack()
     {
         foreach (bool vip in new[] { false, true })
         {
@@ -369,7 +369,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J20_EndlessCostsHpForEnemiesPast20AndEndsWithTheWaveAndEndlessCoins()
+    public void EndlessCostsHpForEnemiesPast20AndEndsWithTheWaveAndEndlessCoins()
     {
         Play.ToLevelSelect(() => PlayerPrefs.SetInt("endlessTopScore", 2));
         Assert.True(Host.Tap("btn_endless"));

@@ -1,4 +1,4 @@
-// The level select (ui01_select_level) and the hub's stamina: jobs J4 to J9.
+// The level select (ui01_select_level) and the hub's stamina.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -41,7 +41,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J4_ApComesBackForTheTimeAwayUpToTheLevelsMax()
+    public void ApComesBackForTheTimeAwayUpToTheLevelsMax()
     {
         Profile(level: 3, ap: 5, away: 150);
         Assert.Equal("7/12", Text("txt_AP"));
@@ -60,7 +60,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J5_ProgressOpensChaptersAndStartPaysTheCostForTheChaptersStage()
+    public void ProgressOpensChaptersAndStartPaysTheCostForTheChaptersStage()
     {
         Profile(level: 3, schedule: 8, ap: 2, page: 2, more: () => PlayerPrefs.SetInt("playerCurExp", 44));
         Assert.Equal("3", Text("txt_player_level"));
@@ -88,7 +88,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J5_DragAndArrowsSnapToTheNearestChapter()
+    public void DragAndArrowsSnapToTheNearestChapter()
     {
         Profile(schedule: 8);
         Assert.False(Host.Tap("btn_start"));
@@ -108,7 +108,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J5_HardModeFromFortyWithStoryReplaysStartsTheHardScene()
+    public void HardModeFromFortyWithStoryReplaysStartsTheHardScene()
     {
         Profile(schedule: 39, page: 8);
         Assert.True(Host.Tap("btn_arrow_right"));
@@ -131,7 +131,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J5_ScheduleResetButtonSavesTheFirstStage()
+    public void ScheduleResetButtonSavesTheFirstStage()
     {
         Profile(schedule: 20, page: 4);
         Assert.True(Host.Tap("btn_reset_schedule"));
@@ -142,7 +142,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J6_TeamEndlessAndGachaLoadTheirSceneAndBackReturns()
+    public void TeamEndlessAndGachaLoadTheirSceneAndBackReturns()
     {
         Profile();
         foreach (var (button, scene, back) in new[] { ("btn_team", "ui02_character_select", "btn_back"),
@@ -161,7 +161,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J7_SoundAndLanguageAreKeptAndTextsFollowTheLanguage()
+    public void SoundAndLanguageAreKeptAndTextsFollowTheLanguage()
     {
         Profile(more: () => PlayerPrefs.SetInt("sound", 1));
         Assert.Equal(1, AudioListener.volume);
@@ -188,7 +188,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J8_ShopSellsOnlyPaidPacksAndFacebookOpensThePage()
+    public void ShopSellsOnlyPaidPacksAndFacebookOpensThePage()
     {
         Profile();
         Assert.True(Host.Tap("btn_shop"));
@@ -222,7 +222,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J9_GiftCodesGiveOnceEndedEventsSaySoAndTheVipCode()
+    public void GiftCodesGiveOnceEndedEventsSaySoAndTheVipCode()
     {
         Profile();
         Assert.Equal("得到 信仰之力 x 100", Enter("12345"));

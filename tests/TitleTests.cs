@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J1 to J3: the start, the profile on the hub, the jail.
+// The start, the profile on the hub, the jail.
 public class TitleTests
 {
     [Fact]
